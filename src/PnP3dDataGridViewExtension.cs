@@ -87,7 +87,7 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd
 
                 // An index that is out of range, including a negative one, leaves valueCell null,
                 // so no row is added and null is returned.
-                if (_items.Length != 0 && _items.Length > _index)
+                if (_items.Length != 0 && _index >= 0 && _items.Length > _index)
                 {
                     PnP3dDataGridViewComboBoxCell cb = new PnP3dDataGridViewComboBoxCell();
                     cb.DisplayStyle = DataGridViewComboBoxDisplayStyle.DropDownButton;
