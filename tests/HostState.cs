@@ -4,8 +4,6 @@ using System.Threading;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Runtime;
 using Autodesk.ProcessPower.AcPp3dObjectsUtils;
-using Autodesk.Windows.Palettes;
-using Autodesk.Windows.Themes;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -22,7 +20,6 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd.Tests
         private readonly double m_angbase = Db.Angbase;
         private readonly bool m_angdir = Db.Angdir;
         private readonly object m_iso = SystemObjects.Variables["ISOTBEDITOR"].Value, m_ortho = SystemObjects.Variables["ORTHOTBEDITOR"].Value;
-        private readonly PaletteTheme m_theme = ThemeManager.PaletteSettings.CurrentTheme;
         private readonly CultureInfo m_culture = Thread.CurrentThread.CurrentCulture;
 
         public void Dispose()
@@ -33,7 +30,6 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd.Tests
             ProjectUnits.CurrentLinearUnit = m_linearUnit;
             SystemObjects.Variables["ISOTBEDITOR"].Value = m_iso;
             SystemObjects.Variables["ORTHOTBEDITOR"].Value = m_ortho;
-            ThemeManager.PaletteSettings.CurrentTheme = m_theme;
             Thread.CurrentThread.CurrentCulture = m_culture;
         }
     }
