@@ -244,8 +244,8 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd
         public static string FormatValue(ParameterInfo pi, DistanceUnitFormat UnitFormat)
         {
             string value = null;
-            // Unlike the overload without a format, keyword values are not matched first here.
-            if (ConvertAndValidate(pi) != null)
+            // A Data keyword is left as it is, as in the overload without a format.
+            if (ConvertAndValidate(pi) != null || (!String.IsNullOrEmpty(pi.Data) && Array.IndexOf(pi.Data.Split('|'), pi.Value) >= 0))
             {
                 value = pi.Value;
             }

@@ -387,7 +387,7 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd
             DataGridViewComboBoxEditingControl cb = DataGridView.EditingControl as DataGridViewComboBoxEditingControl;
             base.DetachEditingControl();
 
-            if (cb.SelectedValue == null)
+            if (!Items.Contains(cb.Text))
             {
                 // Typed text that matches no list entry is added as a new item and made the value,
                 // so the combo box accepts it.

@@ -104,8 +104,7 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd
             editor.ButtonImage = ButtonImage;
             editor.Tag = this.Tag;
 
-            // With a null state neither branch runs and the menu check marks keep whatever they
-            // had before.
+            // With a null state both menu items are unchecked.
             if (editor.IsAcuqireState == true)
             {
                 editor.AcquireToolStripMenuItem.Checked = true;
@@ -115,6 +114,11 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd
             {
                 editor.AcquireToolStripMenuItem.Checked = false;
                 editor.OverrideModeToolStripMenuItem.Checked = true;
+            }
+            else
+            {
+                editor.AcquireToolStripMenuItem.Checked = false;
+                editor.OverrideModeToolStripMenuItem.Checked = false;
             }
             editor.Value = this.Value;
         }

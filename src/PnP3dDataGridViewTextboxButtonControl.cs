@@ -369,7 +369,7 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd
             // Show menu for window mode
             Point pt = new Point( m_button.Location.X + m_button.Width, m_button.Location.Y);
             // Convert parent control point to screen point
-            pt = m_textBox.PointToScreen(pt);
+            pt = PointToScreen(pt);
 
             m_ContextMenuStrip.Show(pt);
         }

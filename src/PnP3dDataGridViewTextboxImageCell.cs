@@ -26,5 +26,12 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd
                 imageValue = value;
             }
         }
+
+        public override object Clone()
+        {
+            PnP3dDataGridViewTextboxImageCell cell = (PnP3dDataGridViewTextboxImageCell)base.Clone();
+            cell.Image = Image;
+            return cell;
+        }
     }
 }

@@ -130,6 +130,7 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd
 
                 rect = new Rectangle(x + d, y + sz.Height / 2 - 1, w - d - h, sz.Height);
                 e.Graphics.DrawString(Text, Font, foreBrush, rect);
+                foreBrush.Dispose();
             }
         }
 

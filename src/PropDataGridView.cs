@@ -46,20 +46,21 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd
 
             // draw the cell painted if it is readonly
             DataGridViewPaintParts paintParts = e.PaintParts;
+            Font titleFont = null;
             // Custom drawing happens only when the background is being painted. Editable cells are
             // left to the default painting.
             if ((paintParts & DataGridViewPaintParts.Background) == DataGridViewPaintParts.Background)
             {
-                // Header cells have a negative row or column index. Indexing Rows and Cells with
-                // them throws, so this handler assumes it only sees data cells.
-                if (Rows[e.RowIndex].Cells[e.ColumnIndex].ReadOnly)
+                // Header cells have a negative row or column index and are left to the default
+                // painting.
+                if (e.RowIndex >= 0 && e.ColumnIndex >= 0 && Rows[e.RowIndex].Cells[e.ColumnIndex].ReadOnly)
                 {
                     if ((e.State & DataGridViewElementStates.Selected) != 0)
                         cellbg = PnPCommonUtilClass.FromMediaColor(Theme.ListBoxHoverBackgroundTopColor);
                     if (Rows[e.RowIndex].Cells[e.ColumnIndex] is PnP3dDataGridViewTextboxTitleCell)
                     {
                         // apply theming to the cell back color after setting the font in some way 
-                        e.CellStyle.Font = new System.Drawing.Font(e.CellStyle.Font, FontStyle.Bold);
+                        e.CellStyle.Font = titleFont = new System.Drawing.Font(e.CellStyle.Font, FontStyle.Bold);
                         // Title cells always use the hover colour, selected or not, which makes
                         // them look like section headings.
                         cellbg = PnPCommonUtilClass.FromMediaColor(Theme.ListBoxHoverBackgroundTopColor);
@@ -91,7 +92,7 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd
                             {
                                 // The value is cast straight to string, so a read-only cell whose
                                 // value is not a string throws here.
-                                e.Graphics.DrawString((string)e.Value, Font, foreBrush, e.CellBounds, alignFormat);
+                                e.Graphics.DrawString((string)e.Value, e.CellStyle.Font, foreBrush, e.CellBounds, alignFormat);
                             }
                         }
                     }
@@ -127,6 +128,7 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd
                     // Marking the event as handled stops the grid from painting over the custom
                     // output.
                     e.Handled = true;
+                    if (titleFont != null) titleFont.Dispose();
                 }
                     
             }

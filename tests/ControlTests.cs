@@ -39,6 +39,28 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd.Tests
             }
         }
 
+        [Fact]
+        public void EditableComboDoesNotAddAChosenListItemAgain()
+        {
+            using (Form form = new Form())
+            {
+                PropDataGridView grid = DataGridViewUtilsTests.NewGrid();
+                form.Controls.Add(grid);
+                form.Show();
+                Assert.NotNull(form.BindingContext); // made first, else Mono's rebind ends the edit
+                ParameterInfo par = new ParameterInfo("P", "Param", "ComboBox", "A|B", "A", "", "");
+                DataGridViewComboBoxCell cell = (DataGridViewComboBoxCell)DataGridViewUtils.AddRow(grid, m_owner, par).Cells[1];
+                grid.CurrentCell = cell;
+
+                Assert.True(grid.BeginEdit(true));
+                Assert.Equal(ComboBoxStyle.DropDown, ((ComboBox)grid.EditingControl).DropDownStyle);
+                ((ComboBox)grid.EditingControl).SelectedItem = "B";
+                grid.EndEdit();
+                Assert.Equal("B", cell.Value);
+                Assert.Equal(new object[] { "A", "B" }, cell.Items.Cast<object>());
+            }
+        }
+
         private static bool RedAtLeftEdge(Bitmap bitmap, Rectangle row)
         {
             return Enumerable.Range(row.X, 4).Any(x => bitmap.GetPixel(x, row.Y + row.Height / 2).ToArgb() == Color.Red.ToArgb());
@@ -49,6 +71,7 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd.Tests
         {
             PropDataGridView grid = DataGridViewUtilsTests.NewGrid();
             grid.Size = new Size(200, 100);
+            grid.ColumnHeadersVisible = grid.RowHeadersVisible = true;
             grid.Columns[0].ReadOnly = true;
             DataGridViewUtils.AddRow(grid, m_owner, new ParameterInfo("SEPARATE_Geo", "Geometry", "", "", "", "", ""));
             DataGridViewUtils.AddRow(grid, m_owner, new ParameterInfo("D", "Diameter", "Length", "", "100", "", "") { valueMode = true });

@@ -92,6 +92,7 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd.Tests
             Assert.Equal("NONE", Converter.FormatValue(Param("Length", "none", "AUTO|NONE")));
             ProjectUnits.CurrentLinearUnit = (int)Units.uEnglish;
             Assert.Equal("2'-6.0000\"", Converter.FormatValue(Param("Length", "30"), DistanceUnitFormat.Engineering));
+            Assert.Equal("NONE", Converter.FormatValue(Param("Length", "none", "AUTO|NONE"), DistanceUnitFormat.Engineering));
         }
 
         [Fact]
