@@ -54,8 +54,8 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd
 
             // These are the same icon names the cell uses, so button and menu icons match for each
             // mode.
-            m_acquireToolStripMenuItem.Image = (Image)HiPPI.HiPPiUtils.GetBitmap("RCDATA_ICO_ACQUIRINGMODE_16");
-            m_overrideModeToolStripMenuItem.Image = (Image)HiPPI.HiPPiUtils.GetBitmap("RCDATA_ICO_LOCALMODE_16");
+            m_acquireToolStripMenuItem.Image = HiPPI.HiPPiUtils.GetBitmap("RCDATA_ICO_ACQUIRINGMODE_16");
+            m_overrideModeToolStripMenuItem.Image = HiPPI.HiPPiUtils.GetBitmap("RCDATA_ICO_LOCALMODE_16");
             m_acquireToolStripMenuItem.Size = new System.Drawing.Size(217, 22);
             m_overrideModeToolStripMenuItem.Size = new System.Drawing.Size(217, 22);
             m_acquireToolStripMenuItem.Text = Resources.IDS_ACQUIRE_DIAMETER_ITEM;
@@ -388,7 +388,7 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd
         /// </summary>
         private void m_acquireToolStripMenuItem_Clicked(object sender, EventArgs e)
         {
-            m_button.Image = (Image)HiPPI.HiPPiUtils.GetBitmap("RCDATA_ICO_ACQUIRINGMODE_16");
+            m_button.Image = HiPPI.HiPPiUtils.GetBitmap("RCDATA_ICO_ACQUIRINGMODE_16");
             // Applies the CanDisabled rule, so acquire mode may lock the text box.
             IsAcuqireState = true;
 
@@ -401,7 +401,7 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd
 
         private void m_overrideModeToolStripMenuItem_Clicked(object sender, EventArgs e)
         {
-            m_button.Image = (Image)HiPPI.HiPPiUtils.GetBitmap("RCDATA_ICO_LOCALMODE_16");
+            m_button.Image = HiPPI.HiPPiUtils.GetBitmap("RCDATA_ICO_LOCALMODE_16");
             IsAcuqireState = false;
             
             m_acquireToolStripMenuItem.Checked = false;

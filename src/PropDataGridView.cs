@@ -290,7 +290,7 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd
                 bool hasClickedCheckBox = false;
                 // The result and checkbox state are read but never used. The return value only
                 // reports whether showing the dialog threw.
-                taskDialog.Show((System.IntPtr)Autodesk.AutoCAD.ApplicationServices.Core.Application.MainWindow.Handle, out hasClickedCheckBox, out Result);
+                taskDialog.Show(Autodesk.AutoCAD.ApplicationServices.Core.Application.MainWindow.Handle, out hasClickedCheckBox, out Result);
             }
             catch (System.Exception)
             {
@@ -344,11 +344,11 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd
                 bool hasClickedCheckBox = true;
                 if (owner != null)
                 {
-                    taskDialog.Show((System.IntPtr)owner.Handle, out hasClickedCheckBox, out Result);
+                    taskDialog.Show(owner.Handle, out hasClickedCheckBox, out Result);
                 }
                 else
                 {
-                    taskDialog.Show((System.IntPtr)Autodesk.AutoCAD.ApplicationServices.Core.Application.MainWindow.Handle, out hasClickedCheckBox, out Result);
+                    taskDialog.Show(Autodesk.AutoCAD.ApplicationServices.Core.Application.MainWindow.Handle, out hasClickedCheckBox, out Result);
                 }
             }
             catch (System.Exception)
@@ -370,11 +370,11 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd
                 bool hasClickedCheckBox = true;
                 if (owner != null)
                 {
-                    taskDialog.Show((System.IntPtr)owner.Handle, out hasClickedCheckBox, out Result);
+                    taskDialog.Show(owner.Handle, out hasClickedCheckBox, out Result);
                 }
                 else
                 {
-                    taskDialog.Show((System.IntPtr)Autodesk.AutoCAD.ApplicationServices.Core.Application.MainWindow.Handle, out hasClickedCheckBox, out Result);
+                    taskDialog.Show(Autodesk.AutoCAD.ApplicationServices.Core.Application.MainWindow.Handle, out hasClickedCheckBox, out Result);
                 }
             }
             catch (System.Exception)
@@ -396,7 +396,7 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd
 
                 int Result = 0;
                 bool hasClickedCheckBox = false;
-                taskDialog.Show((System.IntPtr)Autodesk.AutoCAD.ApplicationServices.Core.Application.MainWindow.Handle, out hasClickedCheckBox, out Result);
+                taskDialog.Show(Autodesk.AutoCAD.ApplicationServices.Core.Application.MainWindow.Handle, out hasClickedCheckBox, out Result);
             }
             catch (System.Exception)
             {
@@ -414,7 +414,7 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd
 
                 int Result = 0;
                 bool hasClickedCheckBox = false;
-                taskDialog.Show((System.IntPtr)Autodesk.AutoCAD.ApplicationServices.Core.Application.MainWindow.Handle, out hasClickedCheckBox, out Result);
+                taskDialog.Show(Autodesk.AutoCAD.ApplicationServices.Core.Application.MainWindow.Handle, out hasClickedCheckBox, out Result);
             }
             catch (System.Exception)
             {
@@ -553,7 +553,7 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd
 
                 int Result = 0;
                 bool hasClickedCheckBox = false;
-                taskDialog.Show((System.IntPtr)Autodesk.AutoCAD.ApplicationServices.Core.Application.MainWindow.Handle, out hasClickedCheckBox, out Result);
+                taskDialog.Show(Autodesk.AutoCAD.ApplicationServices.Core.Application.MainWindow.Handle, out hasClickedCheckBox, out Result);
             }
             catch (System.Exception)
             {
