@@ -14,7 +14,7 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd
     {
         private const double MaxParamValue = 1e+06;
 
-        private static double Compress(double value)
+        private static double Clamp(double value)
         {
             // Values whose magnitude exceeds MaxParamValue are clamped to ±MaxParamValue with the
             // sign kept, e.g. -2.5e6 becomes -1e6. NaN fails the comparison and passes through
@@ -68,9 +68,9 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd
         {
             // Wraps the property in a temporary ParameterInfo so it can use the same validation,
             // then copies the normalized value back.
-            ParameterInfo pi2 = new ParameterInfo(pi.Name, pi.DisplayName, type, String.Empty, pi.Value, String.Empty, String.Empty);
-            string ret = ConvertAndValidate(pi2);
-            pi.Value = pi2.Value;
+            ParameterInfo paramInfo = new ParameterInfo(pi.Name, pi.DisplayName, type, String.Empty, pi.Value, String.Empty, String.Empty);
+            string ret = ConvertAndValidate(paramInfo);
+            pi.Value = paramInfo.Value;
             return ret;
         }
 
@@ -97,11 +97,11 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd
                 if (!String.IsNullOrEmpty(pi.Data))
                 {
                     string upperValue = pi.Value.ToUpper();
-                    foreach (string ele in pi.Data.Split('|'))
+                    foreach (string keyword in pi.Data.Split('|'))
                     {
-                        if (upperValue == ele)
+                        if (upperValue == keyword)
                         {
-                            value = ele;
+                            value = keyword;
                             break;
                         }
                     }
@@ -115,7 +115,7 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd
                         // linear offsets accept 0 or negative values. Anything else leaves value
                         // null, so validation fails.
                         if (fValue > 0.0 || ((fValue == 0) && pi.isTypeLengthAllowZero()) || (fValue <= 0 && pi.isTypeLinearOffset()))
-                            value = Compress(fValue);
+                            value = Clamp(fValue);
                     }
                     else if (pi.isTypeAngle())
                     {
@@ -147,7 +147,7 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd
                     {
                         // Numbers are parsed with the invariant culture, so '.' is the decimal
                         // separator whatever the locale.
-                        value = Compress(Convert.ToDouble(pi.Value, CultureInfo.InvariantCulture));
+                        value = Clamp(Convert.ToDouble(pi.Value, CultureInfo.InvariantCulture));
                     }
                     else if (pi.isTypeBool())
                     {
@@ -205,11 +205,11 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd
             if (!String.IsNullOrEmpty(pi.Data))
             {
                 string upperValue = pi.Value.ToUpper();
-                foreach (string ele in pi.Data.Split('|'))
+                foreach (string keyword in pi.Data.Split('|'))
                 {
-                    if (upperValue == ele)
+                    if (upperValue == keyword)
                     {
-                        value = ele;
+                        value = keyword;
                         break;
                     }
                 }

@@ -151,18 +151,18 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd
                 // is acquired or local.
                 if (par.valueMode != null)
                 {
-                    PnP3dDataGridViewTextboxButtonCell temptbc = new PnP3dDataGridViewTextboxButtonCell();
-                    temptbc.IsAcquire = par.valueMode;
-                    temptbc.CanDisabled = par.Tag;
-                    if (temptbc.IsAcquire == true)
+                    PnP3dDataGridViewTextboxButtonCell modeCell = new PnP3dDataGridViewTextboxButtonCell();
+                    modeCell.IsAcquire = par.valueMode;
+                    modeCell.CanDisabled = par.Tag;
+                    if (modeCell.IsAcquire == true)
                     {
-                        temptbc.ButtonImage = HiPPiUtils.GetBitmap("RCDATA_ICO_ACQUIRINGMODE_16");
+                        modeCell.ButtonImage = HiPPiUtils.GetBitmap("RCDATA_ICO_ACQUIRINGMODE_16");
                     }
                     else
                     {
-                        temptbc.ButtonImage = HiPPiUtils.GetBitmap("RCDATA_ICO_LOCALMODE_16");
+                        modeCell.ButtonImage = HiPPiUtils.GetBitmap("RCDATA_ICO_LOCALMODE_16");
                     }
-                    tbc = temptbc;
+                    tbc = modeCell;
                 }
                 // FormatValue validates the parameter and may rewrite par.Value in place.
                 tbc.Value = Converter.FormatValue(par);
@@ -290,30 +290,30 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd
 
             string tipstr = MakeTooltip(prp, null);
 
-            DataGridViewTextBoxCell cb = new DataGridViewTextBoxCell();
+            DataGridViewTextBoxCell keyCell = new DataGridViewTextBoxCell();
             if (string.IsNullOrEmpty(classname))
             {
-                cb.Value = prp.ToString();
+                keyCell.Value = prp.ToString();
             }
             else
             {
                 // With a class name, the label is looked up by class and property name instead of
                 // the property's own text.
-                cb.Value = DisplayNames.FindPropertyName(classname, prp.Name);
+                keyCell.Value = DisplayNames.FindPropertyName(classname, prp.Name);
             }
-            cb.Tag = owner;
+            keyCell.Tag = owner;
 
-            cb.ToolTipText = tipstr;
+            keyCell.ToolTipText = tipstr;
 
-            DataGridViewTextBoxCell vle = new DataGridViewTextBoxCell();
-            vle.Value = prp.Value;
-            vle.Tag = prp;
+            DataGridViewTextBoxCell valueCell = new DataGridViewTextBoxCell();
+            valueCell.Value = prp.Value;
+            valueCell.Tag = prp;
 
-            vle.ToolTipText = tipstr;
-            vle.MaxInputLength = kMaxInputLength;
+            valueCell.ToolTipText = tipstr;
+            valueCell.MaxInputLength = kMaxInputLength;
 
             DataGridViewRow row = view.RowTemplate.Clone() as DataGridViewRow;
-            row.Cells.AddRange(new DataGridViewCell[] { cb, vle });
+            row.Cells.AddRange(new DataGridViewCell[] { keyCell, valueCell });
 
             view.Rows.Add(row);
             return row;

@@ -52,8 +52,8 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd
                 PaletteTheme Theme;
                 Theme = ThemeManager.PaletteSettings.CurrentTheme;
 
-                TextFormatFlags NewlineMiddle = TextFormatFlags.Left;
-                NewlineMiddle |= TextFormatFlags.VerticalCenter;
+                TextFormatFlags textFlags = TextFormatFlags.Left;
+                textFlags |= TextFormatFlags.VerticalCenter;
 
                 // The border pen is centred on each rectangle edge, so the rectangles are inset by
                 // half the pen width (1 pixel) to keep the whole stroke inside the control.
@@ -65,10 +65,10 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd
                 // GDI colours before drawing.
                 using (Pen borderPen = new System.Drawing.Pen(PnPCommonUtilClass.FromMediaColor(Theme.ComboBoxBorderColor), borderPenWidth))
                 {
-                    using (SolidBrush brush3 = new System.Drawing.SolidBrush(PnPCommonUtilClass.FromMediaColor(Theme.ComboBoxBackgroundTopColor))) // entire buttonarea fill color
+                    using (SolidBrush backgroundBrush = new System.Drawing.SolidBrush(PnPCommonUtilClass.FromMediaColor(Theme.ComboBoxBackgroundTopColor))) // entire buttonarea fill color
                     {
                         //left portion 
-                        e.Graphics.FillRectangle(brush3, e.ClipRectangle);
+                        e.Graphics.FillRectangle(backgroundBrush, e.ClipRectangle);
 
                         // rect for Draw for the pop down button region - put combolike bounds around the textregion
                         Rectangle oTextRegion = new Rectangle(Convert.ToInt32(x + (borderPenWidth / 2)), Convert.ToInt32(y + (borderPenWidth / 2)),
@@ -80,7 +80,7 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd
 
                         // draw the borders around these regions the same way that combobox does - 
                         TextRenderer.DrawText(e.Graphics, Text, Font,
-                            oTextRegion, PnPCommonUtilClass.FromMediaColor(Theme.ComboBoxTextColor), NewlineMiddle);
+                            oTextRegion, PnPCommonUtilClass.FromMediaColor(Theme.ComboBoxTextColor), textFlags);
                         e.Graphics.DrawRectangle(borderPen, oTextRegion);
                         e.Graphics.DrawRectangle(borderPen, oButtonRegion);
 

@@ -67,11 +67,11 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd
                         using (Brush foreBrush = new SolidBrush(cellbg))    
                         {
                             e.Graphics.FillRectangle(foreBrush, e.CellBounds);
-                            DataGridViewAdvancedBorderStyle style1 = e.AdvancedBorderStyle;
+                            DataGridViewAdvancedBorderStyle borderStyle = e.AdvancedBorderStyle;
                             // The left and right borders are removed so that adjacent title cells
                             // read as one continuous band.
-                            style1.Right = DataGridViewAdvancedCellBorderStyle.None;
-                            style1.Left = DataGridViewAdvancedCellBorderStyle.None;
+                            borderStyle.Right = DataGridViewAdvancedCellBorderStyle.None;
+                            borderStyle.Left = DataGridViewAdvancedCellBorderStyle.None;
                         }
                     }
                     else
@@ -162,8 +162,8 @@ namespace Autodesk.ProcessPower.PnP3dCommonUIMgd
 
         void PropDataGridView_RowPostPaint(object sender, DataGridViewRowPostPaintEventArgs e)
         {
-            DataGridView view1 = sender as DataGridView;
-            if (view1 != null && view1.Rows[e.RowIndex].Tag != null)
+            DataGridView view = sender as DataGridView;
+            if (view != null && view.Rows[e.RowIndex].Tag != null)
             {
                 using (Pen redPen = new Pen(Brushes.Red, 1))
                 {
